@@ -1,3 +1,5 @@
+#pragma warning disable 1591
+
 using Android.Runtime;
 
 namespace Dratelor.Droid
@@ -9,5 +11,15 @@ namespace Dratelor.Droid
 		{
 			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 		}
+		
+		public partial class Style {
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
 	}
 }
+#pragma warning restore 1591

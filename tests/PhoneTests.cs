@@ -32,4 +32,53 @@ public class PhoneTests
         Assert.Equal(string.Join(NL, "push: initialised for YOUR_ONESIGNAL_APP_ID", "push: asked to allow notifications",
             "push: external user id " + DeviceId, Index, ""), output);
     }
+
+    [Fact]
+    public void FilesAndOutsideServicesOpenOutsideTheAppAndThePageStays()
+    {
+        var urls = new[] { ".pdf", ".xls", ".xlsx", ".doc", ".docx", ".jpg", ".jpeg", ".png", ".gif", ".ppt", ".pptx" }
+            .Select(extension => Portal + "Files/homework" + extension)
+            .Concat(new[] { Portal + "Report_ViewerStd.aspx?Id=3", "https://meet.google.com/abc-defg-hij",
+                "https://us02web.zoom.us/j/812345", Portal + "FeeReceipt.aspx", Portal + "ReceiptGenerate.aspx" })
+            .ToArray();
+
+        var output = Run(urls.Select(url => "open " + url).ToArray());
+
+        foreach (var url in urls)
+            Assert.Contains("opened outside the app: " + url + NL, output);
+        Assert.Single(output.Split(NL), line => line.StartsWith("loaded "));
+    }
+
+    [Fact]
+    public void StudentLoginSendsTheDeviceIdWithTheRegistrationNumber()
+    {
+        Assert.EndsWith("loaded " + Portal + "Student/PlayerIdSave.aspx?stdregno=123&playerId=" + DeviceId + NL,
+            Run("open " + Portal + "Student/StudentIndex.aspx?Stdregno=123"));
+
+        Assert.DoesNotContain("PlayerIdSave", Run("open " + Portal + "Student/StudentIndex.aspx?Stdregno="));
+    }
+
+    [Fact]
+    public void DashboardLoginEndsOnPlayerIdSaveWithTheDeviceId()
+    {
+        Assert.EndsWith("loaded " + Portal + "PageContent/PlayerIdSave.aspx?Id=45&playerId=" + DeviceId + NL,
+            Run("open " + Portal + "PageContent/DashBoard.aspx?Id=45"));
+    }
+
+    [Fact]
+    public void AfterALoginLandingLoginPagesGoToThanksUntilThanksIsSeen()
+    {
+        var output = Run("open " + Portal + "Student/StudentIndex.aspx?Stdregno=7", "open " + Portal + "Student/Login.aspx",
+            "open " + Portal + "Student/StudentLogin.aspx");
+
+        Assert.EndsWith("loaded " + Portal + "Student/Thanks.aspx" + NL + "loaded " + Portal + "Student/StudentLogin.aspx" + NL, output);
+    }
+
+    [Fact]
+    public void BackStepsThroughWebHistoryThenFinishesTheActivity()
+    {
+        var output = Run("open " + Portal + "News.aspx", "back", "back", "open " + Portal + "Events.aspx");
+
+        Assert.EndsWith("loaded " + Portal + "News.aspx" + NL + Index + NL + "activity finished" + NL, output);
+    }
 }

@@ -75,10 +75,24 @@ public class PhoneTests
     }
 
     [Fact]
+    public void ALostConnectionWarnsAndAReturnedOneDoesNot()
+    {
+        Assert.EndsWith("alert: Warning Message: Please check your Internet connection [OK]" + NL, Run("offline"));
+
+        Assert.DoesNotContain("alert:", Run("online"));
+    }
+
+    [Fact]
     public void BackStepsThroughWebHistoryThenFinishesTheActivity()
     {
         var output = Run("open " + Portal + "News.aspx", "back", "back", "open " + Portal + "Events.aspx");
 
         Assert.EndsWith("loaded " + Portal + "News.aspx" + NL + Index + NL + "activity finished" + NL, output);
+    }
+
+    [Fact]
+    public void SentToTheBackgroundTheAppCloses()
+    {
+        Assert.EndsWith(Index + NL + "activity finished" + NL, Run("home", "open " + Portal + "News.aspx"));
     }
 }

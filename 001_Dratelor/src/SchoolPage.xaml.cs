@@ -1,4 +1,5 @@
 using System;
+using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -33,6 +34,7 @@ namespace Dratelor
         public SchoolPage()
         {
             InitializeComponent();
+            CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
         }
         async void Current_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {

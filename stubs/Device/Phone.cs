@@ -25,8 +25,6 @@ public static class Phone
                 activity.Pause();
             else if (command == "offline" || command == "online")
                 CrossConnectivity.Current.OnConnectivityChanged(command == "online");
-            else if (command != "")
-                Console.WriteLine("unknown command: " + command);
         }
     }
 }

@@ -72,6 +72,12 @@ public class PhoneTests
             "open " + Portal + "Student/StudentLogin.aspx");
 
         Assert.EndsWith("loaded " + Portal + "Student/Thanks.aspx" + NL + "loaded " + Portal + "Student/StudentLogin.aspx" + NL, output);
+
+        // The platform loads a navigation that is not cancelled, so the login page must not race the Thanks redirect.
+        Run("open " + Portal + "Student/StudentIndex.aspx?Stdregno=7");
+        var login = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = Portal + "Student/Login.aspx" }, Portal + "Student/Login.aspx");
+        ((IWebViewController)Application.Current.Descendants().OfType<WebView>().First()).SendNavigating(login);
+        Assert.True(login.Cancel);
     }
 
     [Fact]

@@ -67,7 +67,7 @@ namespace Dratelor
                 {
 
                     Browser.Source = new Uri("https://school-portal.example/School/Student/Thanks.aspx");
-                    e.Cancel = false;
+                    e.Cancel = true;
 
                 }
             }

@@ -24,7 +24,7 @@ namespace Dratelor
 
         void getID(string playerID, string pushToken)
         {
-            SchoolPage._variablePlayerIdIOS = playerID;
+            SchoolPage.PlayerId = playerID;
         }
 
         protected override void OnStart()

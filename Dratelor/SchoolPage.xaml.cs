@@ -19,13 +19,13 @@ namespace Dratelor
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SchoolPage : ContentPage
     {
-        public static string _variablePlayerIdIOS;
+        public static string PlayerId;
         /// <summary>
         /// Set to 1 once a login landing URL is seen and to 0 on Thanks.aspx. While it is 1, login
         /// pages are redirected to Thanks.aspx.
         /// </summary>
-        public static Int32 _variableIsAppStart;
-        public static string _variableFilePath;
+        public static Int32 IsLoggedIn;
+        public static string FilePath;
 
         public static Action BackPressed;
 
@@ -57,10 +57,10 @@ namespace Dratelor
             // login pages load normally.
             if (e.Url.Contains("Thanks.aspx"))
             {
-                _variableIsAppStart = 0;
+                IsLoggedIn = 0;
             }
             
-            if (_variableIsAppStart == 1)
+            if (IsLoggedIn == 1)
             {
 
                 if (e.Url.Contains("Login.aspx") || e.Url.Contains("StudentLogin.aspx"))
@@ -121,12 +121,12 @@ namespace Dratelor
             if (e.Url.Contains("StudentIndex.aspx?Stdregno="))
             {
                 
-                _variableIsAppStart = 1;
+                IsLoggedIn = 1;
                 // Leaves only the registration number. For example,
                 // "…/StudentIndex.aspx?Stdregno=123" gives "123". Any other query text stays
                 // attached.
-                string variable = e.Url.ToString().Replace("https://school-portal.example/School/Student/StudentIndex.aspx", "").Replace("https://school-portal.example/School/Student/StudentIndex.aspx", "").Replace("?Stdregno=", "");
-                if (variable != "")
+                string registrationNumber = e.Url.ToString().Replace("https://school-portal.example/School/Student/StudentIndex.aspx", "").Replace("https://school-portal.example/School/Student/StudentIndex.aspx", "").Replace("?Stdregno=", "");
+                if (registrationNumber != "")
                 {
 
                     try
@@ -135,11 +135,11 @@ namespace Dratelor
                         
                         if (deviceId == "")
                         {
-                            deviceId = _variablePlayerIdIOS;
+                            deviceId = PlayerId;
                             // Setting Source starts a new navigation through this handler. The
                             // PlayerIdSave URL matches none of the checks above, so it loads in
                             // place.
-                            Browser.Source = new Uri("https://school-portal.example/School/Student/PlayerIdSave.aspx?stdregno=" + variable + "&playerId=" + deviceId);
+                            Browser.Source = new Uri("https://school-portal.example/School/Student/PlayerIdSave.aspx?stdregno=" + registrationNumber + "&playerId=" + deviceId);
                         }
 
 
@@ -154,27 +154,27 @@ namespace Dratelor
             else if (e.Url.Contains("DashBoard.aspx?Id="))
             {
                
-                _variableIsAppStart = 1;
+                IsLoggedIn = 1;
                 // Strips the DashBoard prefix and "?Id=" the same way. For example,
                 // "…/DashBoard.aspx?Id=45" gives "45".
-                string variable = e.Url.ToString().Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("?Id=", "");
+                string id = e.Url.ToString().Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("?Id=", "");
                 
 
-                if (variable != "")
+                if (id != "")
                 {
 
                     try
                     {
                         string deviceId = "";
 
-                        Browser.Source = new Uri("https://school-portal.example/School/PageContent/PlayerIdSave.aspx?Id=" + variable + "&playerId=" + deviceId);
+                        Browser.Source = new Uri("https://school-portal.example/School/PageContent/PlayerIdSave.aspx?Id=" + id + "&playerId=" + deviceId);
 
                         
 
                         if (deviceId == "")
                         {
-                            deviceId = _variablePlayerIdIOS;
-                            Browser.Source = new Uri("https://school-portal.example/School/PageContent/PlayerIdSave.aspx?Id=" + variable + "&playerId=" + deviceId);
+                            deviceId = PlayerId;
+                            Browser.Source = new Uri("https://school-portal.example/School/PageContent/PlayerIdSave.aspx?Id=" + id + "&playerId=" + deviceId);
                            
                            
 

@@ -27,7 +27,7 @@ public class PhoneTests
     {
         var output = Run();
 
-        Assert.Equal(DeviceId, SchoolPage._variablePlayerIdIOS);
+        Assert.Equal(DeviceId, SchoolPage.PlayerId);
         Assert.IsType<SchoolPage>(((NavigationPage)Application.Current.MainPage).CurrentPage);
         Assert.Equal(string.Join(NL, "push: initialised for YOUR_ONESIGNAL_APP_ID", "push: asked to allow notifications",
             "push: external user id " + DeviceId, Index, ""), output);

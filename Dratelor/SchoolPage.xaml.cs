@@ -125,7 +125,7 @@ namespace Dratelor
                 // Leaves only the registration number. For example,
                 // "…/StudentIndex.aspx?Stdregno=123" gives "123". Any other query text stays
                 // attached.
-                string registrationNumber = e.Url.ToString().Replace("https://school-portal.example/School/Student/StudentIndex.aspx", "").Replace("https://school-portal.example/School/Student/StudentIndex.aspx", "").Replace("?Stdregno=", "");
+                string registrationNumber = e.Url.Replace("https://school-portal.example/School/Student/StudentIndex.aspx", "").Replace("?Stdregno=", "");
                 if (registrationNumber != "")
                 {
 
@@ -157,7 +157,7 @@ namespace Dratelor
                 IsLoggedIn = 1;
                 // Strips the DashBoard prefix and "?Id=" the same way. For example,
                 // "…/DashBoard.aspx?Id=45" gives "45".
-                string id = e.Url.ToString().Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("?Id=", "");
+                string id = e.Url.Replace("https://school-portal.example/School/PageContent/DashBoard.aspx", "").Replace("?Id=", "");
                 
 
                 if (id != "")
